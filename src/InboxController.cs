@@ -3,6 +3,7 @@ using SoldeVex.SolreraES.Data.Element;
 using SolreraESMobile.API.Common;
 using SolreraESMobileAPI.Contracts;
 using SoldeVex.Mobile.API.Contracts;
+using SoldeVex.Mobile.DataAccess;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,9 +11,6 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using System.Web.Http.Routing;
-using Spire.Pdf;
-using Spire.Pdf.Graphics;
-using Spire.Pdf.Widget;
 using static System.Net.WebRequestMethods;
 
 namespace SoldeVex.Mobile.API.Controllers
@@ -208,7 +206,7 @@ namespace SoldeVex.Mobile.API.Controllers
         #region helper method
         private static List<Dictionary<String, String>> GetPagingData(String tableName, String param, int listCount)
         {
-            return GetData.Instance.GetStorePaging(tableName, param, "", 1, 0, 200, out listCount).ToList();
+            return GetData.Instance.GetStorePaging(tableName, param, "", 1, 0, 200, ref listCount).ToList();
         }
 
 

@@ -3,6 +3,7 @@ using SolreraESMobile.API.Common;
 using SoldeVex.Mobile.API.Contracts;
 using SoldeVex.Mobile.API.Models;
 using SoldeVex.Mobile.Business;
+using SoldeVex.Mobile.DataAccess;
 using SoldeVex.Mobile.Element;
 using System.Collections.Generic;
 using System.Linq;
