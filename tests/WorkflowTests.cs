@@ -75,7 +75,7 @@ namespace SoldeVex.Mobile.API.Tests
         }
 
         [Fact]
-        public void StorePagingFiltersSortsAndPages()
+        public void StorePagingFiltersAndPages()
         {
             var result = Api.Get("api/user/GetStorePaging?tableName=PDSWFINBOX0002M&param=" + System.Uri.EscapeDataString("BizProcID[=]Overtime")
                 + "&token=" + Api.Requester + "&page=1&start=1&limit=10");

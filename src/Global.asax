@@ -1,0 +1,1 @@
+<%@ Application Inherits="SoldeVex.Mobile.API.WebApiApplication" Language="C#" %>
