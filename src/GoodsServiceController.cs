@@ -19,7 +19,7 @@ namespace SoldeVex.Mobile.API.Controllers
         public IHttpActionResult SubmitRequest(GoodsServiceRequest request)
         {
             GoodsServiceResponse response = new GoodsServiceResponse();
-            var token = Request.Headers.GetValues("Authorization").ToArray()[0];
+            var token = Request.Headers.Contains("Authorization") ? Request.Headers.GetValues("Authorization").ToArray()[0] : null;
             var user = UserData.GetByToken(token);
             if (user == null)
             {

@@ -23,7 +23,7 @@ namespace SoldeVex.Mobile.API.Controllers
         public ResponseContract<WorkFlowMain[]> GetInbox([FromBody] WfSearch request)
         {
             ResponseContract<WorkFlowMain[]> result = new ResponseContract<WorkFlowMain[]>();
-            var token = Request.Headers.GetValues("Authorization").ToArray()[0];
+            var token = Request.Headers.Contains("Authorization") ? Request.Headers.GetValues("Authorization").ToArray()[0] : null;
 
             var user = UserData.GetByToken(token);
 
@@ -140,7 +140,7 @@ namespace SoldeVex.Mobile.API.Controllers
         [HttpGet]
         public ResponseContract<ListItem[]> getWfNames()
         {
-            var token = Request.Headers.GetValues("Authorization").ToArray()[0];
+            var token = Request.Headers.Contains("Authorization") ? Request.Headers.GetValues("Authorization").ToArray()[0] : null;
             var user = UserData.GetByToken(token);
 
             if (user == null)
@@ -258,6 +258,10 @@ namespace SoldeVex.Mobile.API.Controllers
                     case "Car Reservation":
                         resultList.AddRange(sourceList.Where(obj =>
                         Utility.CompareBizProcId(obj["BizProcessName"], "lease")));
+                        break;
+                    case "Overtime":
+                        resultList.AddRange(sourceList.Where(obj =>
+                        Utility.CompareBizProcId(obj["BizProcessName"], "overtime")));
                         break;
                     default:
                         resultList.AddRange(sourceList.Where(obj =>

@@ -16,7 +16,7 @@ namespace SoldeVex.Mobile.API.Controllers
         public IHttpActionResult SubmitRequest(TravelRequest request)
         {
             TravelReqResponse response = new TravelReqResponse();
-            var token = Request.Headers.GetValues("Authorization").ToArray()[0];
+            var token = Request.Headers.Contains("Authorization") ? Request.Headers.GetValues("Authorization").ToArray()[0] : null;
             var user = UserData.GetByToken(token);
             if (user == null)
             {

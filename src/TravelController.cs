@@ -50,7 +50,7 @@ namespace SoldeVex.Mobile.API.Controllers
         public async Task<IHttpActionResult> SubmitTravelRequest(TravelRequest request)
         {
             TravelReqResponse response = new TravelReqResponse();
-            var token = Request.Headers.GetValues("Authorization").ToArray()[0];
+            var token = Request.Headers.Contains("Authorization") ? Request.Headers.GetValues("Authorization").ToArray()[0] : null;
             var user = UserData.GetByToken(token);
             if (user == null)
             {
@@ -72,7 +72,7 @@ namespace SoldeVex.Mobile.API.Controllers
         public IHttpActionResult GetTravelField(string bizProcId, string taskId, string tableRef)
         {
             ResponseListBase<Dictionary<string, object>> response = new ResponseListBase<Dictionary<string, object>>();
-            var token = Request.Headers.GetValues("Authorization").ToArray()[0];
+            var token = Request.Headers.Contains("Authorization") ? Request.Headers.GetValues("Authorization").ToArray()[0] : null;
             var user = UserData.GetByToken(token);
             if (user == null)
             {

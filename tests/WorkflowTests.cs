@@ -38,6 +38,9 @@ namespace SoldeVex.Mobile.API.Tests
             var draft = List(new { list_type = "Draft", workflow_name = "Leave" }, Api.Requester);
             Assert.Contains(41, draft["data"].Select(d => (int)d["request_no"]));
             Assert.DoesNotContain(40, draft["data"].Select(d => (int)d["request_no"]));
+
+            var overtime = List(new { list_type = "Archive", workflow_name = "Overtime" }, Api.Requester);
+            Assert.Equal(new[] { 31 }, overtime["data"].Select(d => (int)d["request_no"]));
         }
 
         [Fact]
