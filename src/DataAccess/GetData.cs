@@ -17,12 +17,7 @@ namespace SoldeVex.Mobile.DataAccess
         {
             lock (DataStore.SyncRoot)
             {
-                var rows = DataStore.Table(tableName).Where(Matches(param));
-                if (!String.IsNullOrEmpty(sort))
-                {
-                    rows = rows.OrderBy(r => r.ContainsKey(sort) ? r[sort] : null, StringComparer.Ordinal);
-                }
-                var list = rows.ToList();
+                var list = DataStore.Table(tableName).Where(Matches(param)).ToList();
                 totalRows = list.Count;
                 return list.Skip(start).Take(limit).ToList();
             }
