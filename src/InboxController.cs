@@ -46,8 +46,8 @@ namespace SoldeVex.Mobile.API.Controllers
                         break;
                     case "Outbox":
                         param += ",ResultType[=]1";
-                        var tmp = GetPagingData("PDSWFOUTBOX0002M", param, count);
-                        FilterBasedOnCategory(request, tmp, _conData);
+                        var outbox = GetPagingData("PDSWFOUTBOX0002M", param, count);
+                        FilterBasedOnCategory(request, outbox, _conData);
                         break;
                     case "Archive":
                         param += ",ResultType[=]1";
@@ -183,7 +183,7 @@ namespace SoldeVex.Mobile.API.Controllers
             int reqNo;
             int.TryParse(listItem["RegID"], out reqNo);
             int year = short.Parse(listItem["CreateDate"].Substring(0, 4));
-            int monthh = short.Parse(listItem["CreateDate"].Substring(4, 2));
+            int month = short.Parse(listItem["CreateDate"].Substring(4, 2));
             int day = short.Parse(listItem["CreateDate"].Substring(6, 2));
             int hour = short.Parse(listItem["CreateDate"].Substring(8, 2));
             int minute = short.Parse(listItem["CreateDate"].Substring(10, 2));
@@ -196,7 +196,7 @@ namespace SoldeVex.Mobile.API.Controllers
                 requester_name = listItem["RequesterIDName"],
                 subject = listItem["Subject"],
                 description = listItem["Description"],
-                date = new DateTime(year, monthh, day, hour, minute, second),
+                date = new DateTime(year, month, day, hour, minute, second),
                 requester_profile_picture = "staticfiles/marty-avatar.png"
             };
         }
