@@ -81,7 +81,7 @@ namespace SoldeVex.Mobile.API.Controllers
                 return Ok(response);
             }
 
-            response.Data = (List<Dictionary<string, object>>)GetData.Instance.GetDefBizDataByTaskId(bizProcId, taskId, tableRef, "en");
+            response.Data = GetData.Instance.GetDefBizDataByTaskId(bizProcId, taskId, tableRef, "en");
 
             return Ok(response);
         }
